@@ -1,0 +1,206 @@
+using UnityEngine;
+
+/// <summary>
+/// Spider that wanders to random points or runs at the tagged target, and bites everything in a
+/// frontal cone once close enough.
+/// </summary>
+public class AIBigSpider : MonoBehaviour
+{
+	public enum AItype
+	{
+		Recond,
+		Attacker
+	}
+
+	public string TargetTag = "Player";
+
+	public int Speed = 5;
+
+	public int reconLangth = 300;
+
+	public float AttackDistance = 20f;
+
+	public float AttackTime = 1f;
+
+	public int AttackDamage = 2;
+
+	public AudioClip soundAttack;
+
+	public GameObject effectAttack;
+
+	public Transform Target;
+
+	public Vector3 PositionTarget;
+
+	public GameObject Model;
+
+	public AItype AItypes;
+
+	private int aiTime;
+
+	private float attacktimetemp;
+
+	private Vector3 lastPos;
+
+	public float distance;
+
+	private bool isAttacking;
+
+	private void Start()
+	{
+		attacktimetemp = Time.time;
+		// Random.Range with int bounds excludes the maximum, so each offset lies in [-reconLangth,
+		// reconLangth-1]. The point stays at the spawn height, and Update flattens it again
+		// anyway.
+		PositionTarget = base.transform.position + new Vector3(Random.Range(-reconLangth, reconLangth), 0f, Random.Range(-reconLangth, reconLangth));
+		if ((bool)GameObject.FindGameObjectWithTag(TargetTag))
+		{
+			Target = GameObject.FindGameObjectWithTag(TargetTag).gameObject.transform;
+		}
+		// With a target in the scene, the first leg always heads straight for it and not to the
+		// random point.
+		if ((bool)Target)
+		{
+			PositionTarget = Target.transform.position;
+		}
+		Model.GetComponent<Animation>()["Run"].speed = 1.5f;
+	}
+
+	private void RandomDir()
+	{
+		PositionTarget = base.transform.position + new Vector3(Random.Range(-reconLangth, reconLangth), 0f, Random.Range(-reconLangth, reconLangth));
+	}
+
+	private void AIState()
+	{
+		switch (AItypes)
+		{
+		// aiTime counts frames, so how long a leg lasts in seconds depends on the frame rate.
+		case AItype.Recond:
+			aiTime--;
+			if (aiTime <= 0)
+			{
+				if (!Target)
+				{
+					RandomDir();
+				}
+				else if (Random.Range(0, 10) > 5)
+				{
+					PositionTarget = Target.transform.position;
+				}
+				else
+				{
+					RandomDir();
+				}
+				// Between 50 and 299 frames until the next choice.
+				aiTime = Random.Range(50, 300);
+			}
+			break;
+		case AItype.Attacker:
+			if (!Target)
+			{
+				AItypes = AItype.Recond;
+			}
+			else
+			{
+				PositionTarget = Target.transform.position;
+			}
+			break;
+		}
+	}
+
+	private System.Collections.IEnumerator addEffect(Vector3 pos)
+	{
+		yield return new WaitForSeconds(0.3f);
+		GameObject effectObj = Object.Instantiate(effectAttack, pos, base.transform.rotation) as GameObject;
+		effectObj.transform.parent = null;
+	}
+
+	private System.Collections.IEnumerator MeleeDamage()
+	{
+		isAttacking = true;
+		// The wind-up before damage lands, so the hit lines up with the attack animation.
+		yield return new WaitForSeconds(0.8f);
+		Vector3 explosionPos = base.transform.position;
+		Collider[] colliders = Physics.OverlapSphere(explosionPos, AttackDistance);
+		foreach (Collider hit in colliders)
+		{
+			if ((bool)hit)
+			{
+				Vector3 targetDir = (hit.transform.position - base.transform.position).normalized;
+				float directionRelativeTarget = Vector3.Dot(targetDir, base.transform.forward);
+				// Dot of 0.5 or more means within 60 degrees either side of forward. Colliders
+				// behind or beside the spider take no damage.
+				if (!(directionRelativeTarget < 0.5f))
+				{
+					GameObject effectObj = Object.Instantiate(effectAttack, hit.transform.position + new Vector3(0f, 5f, 0f), base.transform.rotation) as GameObject;
+					effectObj.transform.parent = null;
+					hit.transform.gameObject.SendMessage("MonsterDamage", AttackDamage, SendMessageOptions.DontRequireReceiver);
+					if ((bool)soundAttack)
+					{
+						AudioSource.PlayClipAtPoint(soundAttack, Camera.main.transform.position);
+					}
+				}
+			}
+		}
+		// Holds isAttacking for the rest of AttackTime, e.g. 1 - 0.8 = 0.2 s, so bites start no
+		// faster than once per AttackTime.
+		yield return new WaitForSeconds(AttackTime - 0.8f);
+		isAttacking = false;
+	}
+
+	private void Update()
+	{
+		AIState();
+		float moveDis = Vector3.Distance(base.transform.position, lastPos);
+		lastPos = base.transform.position;
+		// Flattening the target height keeps LookRotation to a turn about the vertical axis, so
+		// the spider never pitches up or down.
+		PositionTarget.y = base.transform.position.y;
+		Quaternion newRotation = Quaternion.LookRotation(PositionTarget - base.transform.position);
+		base.transform.rotation = Quaternion.Slerp(base.transform.rotation, newRotation, Time.deltaTime * 20f);
+		distance = Vector3.Distance(PositionTarget, base.transform.position);
+		if (moveDis > 0.1f)
+		{
+			Model.GetComponent<Animation>().CrossFade("Run");
+		}
+		else
+		{
+			Model.GetComponent<Animation>().CrossFade("Walk");
+		}
+		if (distance > AttackDistance)
+		{
+			base.transform.position += Time.deltaTime * (float)Speed * base.transform.forward;
+			AItypes = AItype.Recond;
+		}
+		// The attack check also runs when the spider is stuck (moved under 0.1 this frame), not
+		// only when it reaches its point.
+		if (distance <= AttackDistance || moveDis < 0.1f)
+		{
+			if ((bool)Target && Vector3.Distance(Target.transform.position, base.transform.position) <= AttackDistance)
+			{
+				AItypes = AItype.Attacker;
+				Model.GetComponent<Animation>().CrossFade("Attack");
+				if (!isAttacking)
+				{
+					StartCoroutine(MeleeDamage());
+				}
+			}
+			else
+			{
+				Model.GetComponent<Animation>().CrossFade("Idle");
+			}
+		}
+		// Anything that has fallen below -300 is removed.
+		if (base.transform.position.y < -300f)
+		{
+			Object.Destroy(base.gameObject);
+		}
+	}
+
+	private void OnDrawGizmosSelected()
+	{
+		Gizmos.color = Color.red;
+		Gizmos.DrawWireSphere(base.transform.position, AttackDistance);
+	}
+}
