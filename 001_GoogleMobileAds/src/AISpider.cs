@@ -1,17 +1,17 @@
 using UnityEngine;
 
+public enum AItype
+{
+	Recond,
+	Attacker
+}
+
 /// <summary>
 /// Spider that wanders to random points or runs at the tagged target, and bites everything in a
 /// frontal cone once close enough.
 /// </summary>
 public class AISpider : MonoBehaviour
 {
-	public enum AItype
-	{
-		Recond,
-		Attacker
-	}
-
 	public string TargetTag = "Player";
 
 	public int Speed = 5;

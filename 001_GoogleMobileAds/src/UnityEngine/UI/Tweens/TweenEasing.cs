@@ -1,0 +1,7 @@
+namespace UnityEngine.UI.Tweens
+{
+    public enum TweenEasing
+    {
+        Linear
+    }
+}
