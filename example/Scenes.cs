@@ -203,7 +203,7 @@ public static class Scenes
         monster.AddComponent<Rigidbody>();
         AIMonster ai = monster.AddComponent<AIMonster>();
         ai.layerMask = -1;
-        ai.eyes = Obj("Eyes", monster.transform, 0, 6, 3.5f).transform;
+        ai.eyes = Obj("Eyes", monster.transform, 0, 6, 2).transform;
         ai.effectAttack = effect;
         ai.anim = Model(monster, "idle", "walk", "run", "bite").gameObject;
         return monster;

@@ -406,9 +406,8 @@ public class PlayerControl : MonoBehaviour {
 			if(timeFirePetrol>1){
 				timeFirePetrol = 0;
 				numPetrol -=1;
-				// Petrol can reach zero and stay lit for one more second; the flame stops only
-				// when the count would go negative.
-				if (numPetrol < 0) {
+				// The flame stops when the count reaches zero, as the Fire4 check does.
+				if (numPetrol <= 0) {
 					numPetrol = 0;
 					isFiring = false;
 					fireGunObject.GetComponent<AudioSource>().Stop();
@@ -456,12 +455,12 @@ public class PlayerControl : MonoBehaviour {
 		numEnemy -= 1;
 		textEnemy.text = "Target:"+numEnemy;
 		// levelPass is the highest unlocked level; it only rises when the level just won was the
-		// newest one reached.
+		// newest one reached, that is when the next level is beyond it.
 		if (numEnemy <= 0) {
 			int level = PlayerPrefs.GetInt("level",1);
 			int levelPass = PlayerPrefs.GetInt("levelPass",1);
 			level +=1;
-			if(level >= levelPass){
+			if(level > levelPass){
 				levelPass +=1;
 				PlayerPrefs.SetInt("levelPass", levelPass);
 				PlayerPrefs.Save ();

@@ -10,8 +10,7 @@ public class Player_Exploder : MonoBehaviour {
 
 	IEnumerator showGameOver(){
 		for (int i = 0; i < 6; i++){
-			// z is always -4, since both bounds are equal.
-			Instantiate(explodeEffect,transform.position+new Vector3(Random.Range(-4,4),Random.Range(2,8),Random.Range(-4,-4)),transform.rotation);
+			Instantiate(explodeEffect,transform.position+new Vector3(Random.Range(-4,4),Random.Range(2,8),Random.Range(-4,4)),transform.rotation);
 			yield return new WaitForSeconds(0.35f);
 		}
 		yield return new WaitForSeconds(3);

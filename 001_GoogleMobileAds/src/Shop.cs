@@ -158,7 +158,7 @@ public class Shop : MonoBehaviour, IMyAction {
             return;
         }
         numCoins -= 3000;
-        numBullet += 250;
+        numBullet += 150;
         updateInfo();
         StartCoroutine(showToastText("Congratulations! +150 bullet for machine gun."));
     }

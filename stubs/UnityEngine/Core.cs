@@ -106,19 +106,21 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type type)
         {
+            foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
+                if (GetComponent(r.type) == null) AddComponent(r.type);
+            if (type == typeof(RectTransform))
+                return EnsureRectTransform();
             Component c = (Component)Activator.CreateInstance(type, true);
             c.owner = this;
-            if (c is RectTransform || c is UI.Graphic)
-                EnsureRectTransform();
-            if (!(c is RectTransform)) components.Add(c);
-            return c is RectTransform ? transform : c;
+            components.Add(c);
+            return c;
         }
 
         // UI objects carry a RectTransform in place of the plain Transform.
-        void EnsureRectTransform()
+        RectTransform EnsureRectTransform()
         {
             Transform old = transform;
-            if (old is RectTransform) return;
+            if (old is RectTransform) return (RectTransform)old;
             RectTransform rect = new RectTransform { owner = this, localPositionValue = old.localPositionValue, localRotationValue = old.localRotationValue, localScale = old.localScale };
             rect.children = old.children;
             foreach (Transform child in rect.children) child.parentValue = rect;
@@ -126,6 +128,7 @@ namespace UnityEngine
             if (old.parentValue != null) old.parentValue.children[old.parentValue.children.IndexOf(old)] = rect;
             components[0] = rect;
             transformValue = rect;
+            return rect;
         }
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)
@@ -449,7 +452,7 @@ namespace UnityEngine
         {
             for (Type t = from.GetType(); t != null && t != typeof(object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsNotSerialized && (f.IsPublic || t.Assembly == typeof(Engine).Assembly))
+                    if ((f.Attributes & FieldAttributes.NotSerialized) == 0 && (f.IsPublic || t.Assembly == typeof(Engine).Assembly))
                         f.SetValue(to, Copy(f.GetValue(from), map));
         }
 

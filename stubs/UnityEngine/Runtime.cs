@@ -169,7 +169,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute
     {
-        public RequireComponent(Type requiredComponent) { }
+        internal Type type;
+        public RequireComponent(Type requiredComponent) { type = requiredComponent; }
     }
 
     public class AddComponentMenu : Attribute

@@ -17,6 +17,7 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.UI
 {
+    [RequireComponent(typeof(RectTransform))]
     public class Graphic : Behaviour
     {
         public RectTransform rectTransform { get { return (RectTransform)transform; } }
