@@ -50,7 +50,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Transform transform;
-        public Vector3 point;
     }
 
     public struct LayerMask
@@ -91,7 +90,6 @@ namespace UnityEngine
                 {
                     best = enter;
                     hitInfo.transform = c.transform;
-                    hitInfo.point = start + d * enter;
                 }
             }
             return best <= 1;
