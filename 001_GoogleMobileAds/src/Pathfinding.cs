@@ -17,17 +17,21 @@ public class Pathfinding : MonoBehaviour
 	{
 		Path.Clear();
 		Transform root = GameObject.Find("WaypointPathfinder").transform;
-		int count = root.childCount;
-		if (count == 0)
+		List<Vector3> nodes = new List<Vector3>();
+		for (int i = 0; i < root.childCount; i++)
+		{
+			nodes.Add(root.GetChild(i).position);
+		}
+		if (nodes.Count == 0)
 		{
 			return;
 		}
-		int start = Nearest(root, startPosition);
-		int end = Nearest(root, endPosition);
-		float[] cost = new float[count];
-		int[] from = new int[count];
-		bool[] closed = new bool[count];
-		for (int i = 0; i < count; i++)
+		int start = Nearest(nodes, startPosition);
+		int end = Nearest(nodes, endPosition);
+		float[] cost = new float[nodes.Count];
+		int[] from = new int[nodes.Count];
+		bool[] closed = new bool[nodes.Count];
+		for (int i = 0; i < nodes.Count; i++)
 		{
 			cost[i] = float.MaxValue;
 			from[i] = -1;
@@ -40,7 +44,7 @@ public class Pathfinding : MonoBehaviour
 			int current = open[0];
 			foreach (int n in open)
 			{
-				if (cost[n] + Vector3.Distance(root.GetChild(n).position, root.GetChild(end).position) < cost[current] + Vector3.Distance(root.GetChild(current).position, root.GetChild(end).position))
+				if (cost[n] + Vector3.Distance(nodes[n], nodes[end]) < cost[current] + Vector3.Distance(nodes[current], nodes[end]))
 				{
 					current = n;
 				}
@@ -49,20 +53,20 @@ public class Pathfinding : MonoBehaviour
 			{
 				for (int n = end; n != -1; n = from[n])
 				{
-					Path.Insert(0, root.GetChild(n).position);
+					Path.Insert(0, nodes[n]);
 				}
 				Path.Add(endPosition);
 				return;
 			}
 			open.Remove(current);
 			closed[current] = true;
-			for (int n = 0; n < count; n++)
+			for (int n = 0; n < nodes.Count; n++)
 			{
-				if (closed[n] || Physics.Linecast(root.GetChild(current).position, root.GetChild(n).position))
+				if (closed[n] || Physics.Linecast(nodes[current], nodes[n]))
 				{
 					continue;
 				}
-				float g = cost[current] + Vector3.Distance(root.GetChild(current).position, root.GetChild(n).position);
+				float g = cost[current] + Vector3.Distance(nodes[current], nodes[n]);
 				if (g < cost[n])
 				{
 					cost[n] = g;
@@ -76,12 +80,12 @@ public class Pathfinding : MonoBehaviour
 		}
 	}
 
-	private int Nearest(Transform root, Vector3 position)
+	private int Nearest(List<Vector3> nodes, Vector3 position)
 	{
 		int nearest = 0;
-		for (int i = 1; i < root.childCount; i++)
+		for (int i = 1; i < nodes.Count; i++)
 		{
-			if (Vector3.Distance(root.GetChild(i).position, position) < Vector3.Distance(root.GetChild(nearest).position, position))
+			if (Vector3.Distance(nodes[i], position) < Vector3.Distance(nodes[nearest], position))
 			{
 				nearest = i;
 			}

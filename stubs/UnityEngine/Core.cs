@@ -321,12 +321,14 @@ namespace UnityEngine
             foreach (Rigidbody body in ActiveObjects().Select(g => g.GetComponent<Rigidbody>()).Where(r => r))
                 body.transform.position += body.velocity * Time.deltaTime;
             Triggers();
-            foreach (MonoBehaviour b in behaviours) if (Runs(b)) Call(b, "Update");
+            foreach (MonoBehaviour b in behaviours) Call(b, "Update");
             foreach (MonoBehaviour b in Behaviours())
+            {
                 foreach (Routine r in b.routines.ToList())
                     if (r.frame < Time.frameCount && gameTime >= r.resumeAt && b.routines.Contains(r) && !b.destroyed && b.gameObject.activeInHierarchy)
                         r.Step();
-            foreach (MonoBehaviour b in Behaviours()) b.routines.RemoveAll(r => r.done);
+                b.routines.RemoveAll(r => r.done);
+            }
             foreach (var entry in destroyQueue.Where(e => e.Value <= gameTime).ToList())
             {
                 destroyQueue.Remove(entry);
