@@ -162,13 +162,13 @@ public static class Scenes
 
         MySpawner spawner = Add<MySpawner>("Spawner", null);
         AISpider spider = Enemy("Spider").AddComponent<AISpider>();
-        spider.Model = Model(spider.gameObject, "run", "walk", "attack1", "idle").gameObject;
+        spider.Model = Model(spider.gameObject, "run", "walk", "attack1", "attack2", "idle").gameObject;
         spider.effectAttack = effect;
         AIBigSpider big = Enemy("BigSpider").AddComponent<AIBigSpider>();
         big.Model = Model(big.gameObject, "Run", "Walk", "Attack", "Idle").gameObject;
         big.effectAttack = effect;
         AISpiderGiant giant = Enemy("SpiderGiant").AddComponent<AISpiderGiant>();
-        giant.Model = Model(giant.gameObject, "walk_1", "walk_2", "attack_1", "idle_1").gameObject;
+        giant.Model = Model(giant.gameObject, "walk_1", "walk_2", "attack_1", "attack_2", "idle_1").gameObject;
         giant.effectAttack = effect;
         spawner.objectGen1 = spider.gameObject;
         spawner.objectGen2 = big.gameObject;

@@ -129,6 +129,12 @@ public class WeaponTests : GameTest
         Assert.Equal(180, health.health);
         Assert.Equal("Petrol : 3", TextOf("TextPetrol"));
         Assert.False(player.fireGunObject.GetComponent<BoxCollider>().enabled);
+        CF2Input.Press("Fire4");
+        Engine.Frame(1f / 30);
+        CF2Input.Release("Fire4");
+        Engine.Frame(1f / 30);
+        Assert.Equal(80, health.health);
+        Assert.Equal(1, Count("Fire_01(Clone)"));
     }
 
     [Fact]

@@ -165,7 +165,7 @@ public class AISpider : MonoBehaviour
 			if ((bool)Target && Vector3.Distance(Target.transform.position, base.transform.position) <= AttackDistance)
 			{
 				AItypes = AItype.Attacker;
-				Model.GetComponent<Animation>().CrossFade("attack" + Random.Range(1, 2));
+				Model.GetComponent<Animation>().CrossFade("attack" + Random.Range(1, 3));
 				if (!isAttacking)
 				{
 					StartCoroutine(MeleeDamage());

@@ -164,7 +164,7 @@ public class AISpiderGiant : MonoBehaviour
 			if ((bool)Target && Vector3.Distance(Target.transform.position, base.transform.position) <= AttackDistance)
 			{
 				AItypes = AItype.Attacker;
-				Model.GetComponent<Animation>().CrossFade("attack_" + Random.Range(1, 2));
+				Model.GetComponent<Animation>().CrossFade("attack_" + Random.Range(1, 3));
 				if (!isAttacking)
 				{
 					StartCoroutine(MeleeDamage());

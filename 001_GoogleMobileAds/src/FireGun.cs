@@ -12,9 +12,9 @@ public class FireGun : MonoBehaviour {
             {
                 other.gameObject.GetComponent<Health>().ChangeHealth(-100f);
             }
-            // A flame is added only when the enemy has no child named Fire_01; every touch still
-            // deals 100 damage.
-            if (other.gameObject.transform.FindChild("Fire_01") == null)
+            // A flame is added only when the enemy has no flame yet (a clone is named Fire_01(Clone));
+            // every touch still deals 100 damage.
+            if (other.gameObject.transform.FindChild("Fire_01(Clone)") == null)
             {
                 var obj = (GameObject)Instantiate(fire,
             other.gameObject.transform.position, other.gameObject.transform.rotation);

@@ -71,7 +71,7 @@ public class FistAidkit : MonoBehaviour {
             GameObject.Destroy(newText.gameObject, 1.0f);
 
             collider.gameObject.GetComponent<PlayerControl>().incHP(350);       // ADD HP              
-            Destroy(textInfo);
+            Destroy(textInfo.gameObject);
             Destroy(gameObject);               
             // The sound object is not a child of the kit, so it outlives Destroy(gameObject) until
             // the clip finishes.

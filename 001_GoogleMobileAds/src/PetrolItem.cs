@@ -71,7 +71,7 @@ public class PetrolItem : MonoBehaviour
 			//ADD PETROL
 			collider.gameObject.GetComponent<PlayerControl> ().incPetrol(2);
 
-			Destroy (textInfo);
+			Destroy (textInfo.gameObject);
 			Destroy (this.gameObject);
 			// The sound object is removed once the clip has finished.
 			Destroy (g, soundEffect.length);

@@ -54,8 +54,7 @@ public class RocketItem : MonoBehaviour {
 			}
 			Destroy(effect2.gameObject,1);
 			collider.gameObject.GetComponent<PlayerControl>().incRocket(3);
-			// Destroying the Text component alone leaves its GameObject in the canvas.
-			Destroy(textInfo);
+			Destroy(textInfo.gameObject);
 			Destroy(this.gameObject);
 			Destroy(temp, soundEffect.length);
 		}
