@@ -22,8 +22,8 @@ public static class Program
             string[] words = line.Trim().Split(' ');
             string rest = string.Join(" ", words.Skip(1));
             float number;
-            if (words[0] == "click" && GameObject.Find(rest) && GameObject.Find(rest).GetComponent<Button>() != null)
-                GameObject.Find(rest).GetComponent<Button>().onClick.Invoke();
+            if (words[0] == "click" && GameObject.Find(rest)?.GetComponent<Button>() is Button button)
+                button.onClick.Invoke();
             else if (words[0] == "press" && words.Length > 1)
                 CF2Input.Press(rest);
             else if (words[0] == "release" && words.Length > 1)
